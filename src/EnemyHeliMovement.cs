@@ -1,0 +1,4 @@
+public class EnemyHeliMovement : EnemyMovement {
+
+	protected override string EnemyType { get { return "Heli"; } }
+}

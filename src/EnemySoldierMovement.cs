@@ -1,0 +1,4 @@
+public class EnemySoldierMovement : EnemyMovement {
+
+	protected override string EnemyType { get { return "Soldiers"; } }
+}

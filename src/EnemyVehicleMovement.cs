@@ -1,0 +1,4 @@
+public class EnemyVehicleMovement : EnemyMovement {
+
+	protected override string EnemyType { get { return "Vehicles"; } }
+}
