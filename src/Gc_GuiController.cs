@@ -255,12 +255,12 @@ public class Gc_GuiController : MonoBehaviour {
 			
 			if (Application.loadedLevelName == "S5_Lvl1_CityDestroyed")
 			{
-				if (Gc_LevelController.LevelId < 11)
+				if (Gc_LevelController.LevelId < 10)
 				{
 					Application.LoadLevel("S5_Lvl1_CityDestroyed");
 				}
 				
-				if (Gc_LevelController.LevelId >= 11)
+				if (Gc_LevelController.LevelId >= 10)
 				{
 					Application.LoadLevel("S3_Lvl1_ArmyBase");
 				}
@@ -294,7 +294,7 @@ public class Gc_GuiController : MonoBehaviour {
 			PlayerPrefs.SetInt("NumberOfAirStrikes", totalAirStrike-1);
 			GoText_AirStrike.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfAirStrikes").ToString();
 			Enemies = GameObject.FindGameObjectsWithTag("Enemy");
-			for (int krikctr=0; krikctr <= Enemies.Length-2; krikctr++)
+			for (int krikctr=0; krikctr <= Enemies.Length-1; krikctr++)
 			{
 				if (Enemies[krikctr].name == "Marine_Troop_gun(Clone)" && KillingPossibleSoldier == true)
 				{	

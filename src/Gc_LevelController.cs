@@ -53,7 +53,7 @@ public class Gc_LevelController : MonoBehaviour {
 				LevelId = 4;
 			}
 			
-			if (LevelId >= 7)
+			if (LevelId >= 6)
 			{
 				PlayerPrefs.SetInt("Scene2LevelId", 1);		
 			}
