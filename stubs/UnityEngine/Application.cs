@@ -26,7 +26,7 @@ namespace UnityEngine
 		}
 
 		//a load asked for during a frame takes place after that frame
-		public static void LoadLevel (string name) => LoadLevel(Array.FindIndex(BuildSettings, scene => scene.name == name));
+		public static void LoadLevel (string name) => LoadLevel(Index(name));
 
 		public static void LoadLevel (int index)
 		{
@@ -36,9 +36,11 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync (string name)
 		{
-			Loading = new AsyncOperation { level = Array.FindIndex(BuildSettings, scene => scene.name == name) };
+			Loading = new AsyncOperation { level = Index(name) };
 			return Loading;
 		}
+
+		private static int Index (string name) => Array.FindIndex(BuildSettings, scene => scene.name == name);
 
 		public static void OpenURL (string url) => Console.WriteLine("Opens " + url);
 
