@@ -144,8 +144,9 @@ public static class Host {
 		description.SetActive(false);
 		GameObject button = Buttons(null, press, "Scene" + scene);
 		Make("Image", button).AddComponent<Image>();
-		lockText = Label("Button" + scene + "Text", button).gameObject;
-		lockText.GetComponent<Text>().text = "Locked";
+		Text lockLabel = Label("Button" + scene + "Text", button);
+		lockLabel.text = "Locked";
+		lockText = lockLabel.gameObject;
 		lockText.SetActive(false);
 		return button.GetComponent<Button>();
 	}
