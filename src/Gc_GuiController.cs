@@ -101,6 +101,8 @@ public class Gc_GuiController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
+		CurrentNumberOfEnemies = GameObject.FindGameObjectsWithTag("Enemy").Length;
+
 		//check if game is over or not 
 		if (SpawningComplete == true && CurrentNumberOfEnemies == 0)
 		{
@@ -162,7 +164,7 @@ public class Gc_GuiController : MonoBehaviour {
 
 		}
 		
-		if (CurrentWeaponIndex == 1)
+		if (CurrentWeaponIndex == 1 && Player.activeSelf)
 		{
 			Ammo_Rocket.GetComponentInChildren<Text>().text = GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<WeaponLauncher>().Ammo.ToString();
 		}

@@ -30,6 +30,7 @@ public class Spawner : MonoBehaviour {
 		for (int unitId = 0; unitId < totalUnits; unitId++)
 		{
 			Wave.Add(Instantiate(EnemyPrefabs[unitId % EnemyPrefabs.Length]));
+			Wave[unitId].SetActive(true);		//the prefabs are kept hidden, their copies take part
 		}
 		WavesSent++;
 	}

@@ -187,9 +187,12 @@ public class GameTests {
 	public void PauseStopsTheGameAndResumeGoesOn ()
 	{
 		OpenLevel(1);
-		Play("Button_Pause");
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		Play("Button_ChangeWeapon", "Button_Pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Shown("Panel_Paused") && !Shown("Player"));
+		Assert.DoesNotContain("Gc_GuiController.Update", log.ToString());		//the rockets are not looked for on the hidden player
 		Play("Button_Resume");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Shown("Player") && Shown("Panel_InGame") && !Shown("Panel_Paused"));
@@ -235,6 +238,10 @@ public class GameTests {
 	{
 		PlayerPrefs.SetInt("NumberOfAirStrikes", 2);
 		PlayerPrefs.SetInt("NumberOfCoins", 3);
+		OpenLevel(1);
+		OnController<Gc_GuiController>().SpawningComplete = true;		//the last wave is out and alive: the level goes on
+		Play("wait 0");
+		Assert.False(Shown("Panel_LevelPassed"));
 		OpenLevel(2);
 		Play("Button_AirStrike", "wait 3");
 		Assert.False(Shown("Panel_LevelPassed"));

@@ -18,12 +18,11 @@ namespace UnityEngine
 		//the object goes at the end of the frame, or once t seconds of game time have passed
 		public static void Destroy (Object obj, float t = 0f) => Application.Doomed.Add((obj, Time.time + t));
 
-		//an active copy of the prefab, with its components and children, put into the scene
+		//a copy of the prefab, active or not as it is, with its components and children, put into the scene
 		public static GameObject Instantiate (GameObject original)
 		{
 			GameObject clone = original.Copy(null);
 			clone.name += "(Clone)";
-			clone.SetActive(true);
 			Application.Awaken();
 			return clone;
 		}
