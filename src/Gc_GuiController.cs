@@ -296,18 +296,18 @@ public class Gc_GuiController : MonoBehaviour {
 			PlayerPrefs.SetInt("NumberOfAirStrikes", totalAirStrike-1);
 			GoText_AirStrike.GetComponent<Text>().text = PlayerPrefs.GetInt("NumberOfAirStrikes").ToString();
 			Enemies = GameObject.FindGameObjectsWithTag("Enemy");
-			for (int krikctr=0; krikctr <= Enemies.Length-1; krikctr++)
+			for (int enemyIndex=0; enemyIndex <= Enemies.Length-1; enemyIndex++)
 			{
-				if (Enemies[krikctr].name == "Marine_Troop_gun(Clone)" && KillingPossibleSoldier == true)
+				if (Enemies[enemyIndex].name == "Marine_Troop_gun(Clone)" && KillingPossibleSoldier == true)
 				{	
-					Enemies[krikctr].GetComponent<EnemySoldierAnimation>().KillEnemy();
-					Enemies[krikctr].GetComponent<EnemySoldierMovement>().KillEnemy();
+					Enemies[enemyIndex].GetComponent<EnemySoldierAnimation>().KillEnemy();
+					Enemies[enemyIndex].GetComponent<EnemySoldierMovement>().KillEnemy();
 					StartCoroutine(WaitForNextKillSoldier());
 				}
-				if (Enemies[krikctr].name == "Marine_Troop_rifle(Clone)" && KillingPossibleSoldier == true)
+				if (Enemies[enemyIndex].name == "Marine_Troop_rifle(Clone)" && KillingPossibleSoldier == true)
 				{
-					Enemies[krikctr].GetComponent<EnemySoldierAnimation>().KillEnemy();
-					Enemies[krikctr].GetComponent<EnemySoldierMovement>().KillEnemy();
+					Enemies[enemyIndex].GetComponent<EnemySoldierAnimation>().KillEnemy();
+					Enemies[enemyIndex].GetComponent<EnemySoldierMovement>().KillEnemy();
 					StartCoroutine(WaitForNextKillSoldier());
 				}
 				StartCoroutine(DestroyVehiclesNow());
@@ -320,19 +320,19 @@ public class Gc_GuiController : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.3f);
 		Enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		for (int krikctr=0; krikctr <= Enemies.Length-1; krikctr++)
+		for (int enemyIndex=0; enemyIndex <= Enemies.Length-1; enemyIndex++)
 		{
-			if (Enemies[krikctr].name == "EnemyArmoredVehicle(Clone)" && KillingPossibleVehicle == true)
+			if (Enemies[enemyIndex].name == "EnemyArmoredVehicle(Clone)" && KillingPossibleVehicle == true)
 			{	
 				Debug.Log("Vehicle Should Destroy");
-				Enemies[krikctr].GetComponent<EnemyVehicleMovement>().KillEnemy();
-				Enemies[krikctr].GetComponentInChildren<EnemyVehicleDestruction>().FncDestroyVehicle();
+				Enemies[enemyIndex].GetComponent<EnemyVehicleMovement>().KillEnemy();
+				Enemies[enemyIndex].GetComponentInChildren<EnemyVehicleDestruction>().FncDestroyVehicle();
 				StartCoroutine(WaitForNextKillVehicle());
 			}
-			if (Enemies[krikctr].name == "EnemyHeli_Legacy(Clone)" && KillingPossibleVehicle == true)
+			if (Enemies[enemyIndex].name == "EnemyHeli_Legacy(Clone)" && KillingPossibleVehicle == true)
 			{	
-				Enemies[krikctr].GetComponent<EnemyHeliMovement>().KillEnemy();
-				Enemies[krikctr].GetComponentInChildren<EnemyVehicleDestruction>().FncDestroyVehicle();
+				Enemies[enemyIndex].GetComponent<EnemyHeliMovement>().KillEnemy();
+				Enemies[enemyIndex].GetComponentInChildren<EnemyVehicleDestruction>().FncDestroyVehicle();
 				StartCoroutine(WaitForNextKillVehicle());
 			}
 		}
