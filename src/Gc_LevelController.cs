@@ -37,9 +37,9 @@ public class Gc_LevelController : MonoBehaviour {
 			//check to see if scene 1 is completed or not
 			//if it is complete then only allow the player to access it.
 			
-			if (PlayerPrefs.GetInt("Scene1LevelId")>=1 && LevelId>=4)
+			if (PlayerPrefs.GetInt("Scene1LevelId")>=1 && LevelId>=Scene2StartLevel)
 			{
-				LevelId = 1;
+				LevelId = Scene1StartLevel;
 			}
 			
 		}
@@ -48,9 +48,9 @@ public class Gc_LevelController : MonoBehaviour {
 		{
 			//check to see if scene 1 is completed or not
 			//if it is complete then only allow the player to access it.
-			if (PlayerPrefs.GetInt("Scene1LevelId")>=1 && LevelId<4)
+			if (PlayerPrefs.GetInt("Scene1LevelId")>=1 && LevelId<Scene2StartLevel)
 			{
-				LevelId = 4;
+				LevelId = Scene2StartLevel;
 			}
 			
 			if (LevelId >= 6)
@@ -64,9 +64,9 @@ public class Gc_LevelController : MonoBehaviour {
 		{
 			//check to see if scene 2 is completed or not
 			//if it is complete then only allow the player to access it.
-			if (PlayerPrefs.GetInt("Scene2LevelId")>=1 && LevelId<7)
+			if (PlayerPrefs.GetInt("Scene2LevelId")>=1 && LevelId<Scene3StartLevel)
 			{
-				LevelId = 7;
+				LevelId = Scene3StartLevel;
 			}
 		}
 	}
