@@ -137,7 +137,7 @@ public class Gc_GuiController : MonoBehaviour {
 			int totalKilled = SoldiersKilled + VehiclesDestroyed + HeliDestroyed;	//calculate total enemies killed
 			int totalCoins = (SoldiersKilled*2) + (VehiclesDestroyed*5) + (HeliDestroyed*10);	//calculate total coins
 			
-			Text_TotalCoins.text = ((SoldiersKilled*2) + (VehiclesDestroyed*5) + (HeliDestroyed*10)).ToString();
+			Text_TotalCoins.text = totalCoins.ToString();
 			Debug.Log("Total Enemies Killed: "+(SoldiersKilled*2) + (VehiclesDestroyed*5) + (HeliDestroyed*10));
 			
 			int currentCoins = PlayerPrefs.GetInt("NumberOfCoins");
